@@ -5,7 +5,7 @@ using System.Windows.Markup;
 namespace MyLib.Windows
 {
     // use like this:
-    // <ComboBox  ItemsSource="{Windows:EnumValues {x:Type windows:Position}}" >
+    // <ComboBox  ItemsSource="{Windows:EnumValuesMarkup {x:Type windows:Position}}" >
     public class EnumValuesMarkupExtension : MarkupExtension
     {
         /// <summary>

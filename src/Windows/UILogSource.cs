@@ -59,5 +59,15 @@ namespace MyLib.Windows
         {
             WarningBox(string.Format(format, args));
         }
+        /// <summary>
+        /// Waits for the answer, so the box goes through the dispatcher's Invoke rather than
+        /// BeginInvoke.
+        /// </summary>
+        public bool? YesNoCancelBox(string message)
+        {
+            Info(message);
+            return Application.Current.Dispatcher.Invoke(() =>
+                new MessageBoxView(Application.Current.MainWindow).YesNoCancelBox(message));
+        }
     }
 }
