@@ -67,7 +67,7 @@ namespace MyLib.Windows
         {
             Info(message);
             return Application.Current.Dispatcher.Invoke(() =>
-                new MessageBoxView(Application.Current.MainWindow).YesNoCancelBox(message));
+                new MessageBoxView().YesNoCancelBox(message));
         }
     }
 }
