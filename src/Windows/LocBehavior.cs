@@ -72,8 +72,9 @@ namespace MyLib.Windows
         static object GetResource(DependencyObject d, object key)
         {
             // TryFindResource walks the element's resource chain, then application resources,
-            // using the same loc_ prefix as LocalizationResourceDictionary.
-            return (d as FrameworkElement).TryFindResource("loc_" + key);
+            // using the same loc_ prefix as LocalizationResourceDictionary. Other elements find none.
+            var fe = d as FrameworkElement;
+            return fe != null ? fe.TryFindResource("loc_" + key) : null;
         }
 
         /// <summary>

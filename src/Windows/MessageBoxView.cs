@@ -52,7 +52,9 @@ namespace MyLib.Windows
         /// </summary>
         public bool? YesNoCancelBox(string message)
         {
-            var r = MessageBox.Show(parentWindow, message, "Question", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+            var r = MessageBoxResult.None;
+            RunInUIThread(() =>
+                r = MessageBox.Show(parentWindow, message, "Question", MessageBoxButton.YesNoCancel, MessageBoxImage.Question));
             switch (r)
             {
                 case MessageBoxResult.Yes:

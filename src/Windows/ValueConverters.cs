@@ -10,14 +10,14 @@ namespace MyLib.Windows
 	{
 		/// <summary>
 		/// With a string parameter it is used as the format, with the value as argument {0};
-		/// otherwise the value's own ToString is used.
+		/// otherwise the value's own ToString is used, and null gives an empty string.
 		/// </summary>
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
 			var format = parameter as string;
 			if (format != null)
 				return string.Format(culture, format, value);
-			return value.ToString();
+			return value != null ? value.ToString() : string.Empty;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -111,7 +111,7 @@ namespace MyLib.Windows
 		/// </summary>
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			return value.Equals(parameter);
+			return object.Equals(value, parameter);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
