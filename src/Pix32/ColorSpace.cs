@@ -57,7 +57,6 @@ namespace MyLib.Pix32
 		private static float HueToColorValue(float h, float m1, float m2)
 		{
 			// Wraps h into [0, 1) so the ±1/3 offsets from HslToRgb can go below 0 or above 1.
-			// 0.6666667 is 2/3.
 			h -= (float)Math.Floor(h);
 			float ret;
 
@@ -66,7 +65,7 @@ namespace MyLib.Pix32
 			else if (2 * h < 1)
 				ret = m2;
 			else if (3 * h < 2)
-				ret = m1 + (m2 - m1) * (0.6666667f - h) * 6;
+				ret = m1 + (m2 - m1) * (2f / 3 - h) * 6;
 			else
 				ret = m1;
 
@@ -97,9 +96,9 @@ namespace MyLib.Pix32
 					u2 = l + s - l * s;
 
 				float u1 = 2 * l - u2;
-				r = HueToColorValue(h + 0.33333334f, u1, u2);
+				r = HueToColorValue(h + 1f / 3, u1, u2);
 				g = HueToColorValue(h, u1, u2);
-				b = HueToColorValue(h - 0.33333334f, u1, u2);
+				b = HueToColorValue(h - 1f / 3, u1, u2);
 			}
 		}
 
