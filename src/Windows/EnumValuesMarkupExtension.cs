@@ -48,9 +48,9 @@ namespace MyLib.Windows
 
             // One Item per value, in the order Enum.GetValues returns them; the ComboBox shows
             // each through ToString, so Name is what appears.
-            foreach (var value in Enum.GetValues(enumType))
+            foreach (Enum value in Enum.GetValues(enumType))
             {
-                ret.Add(new Item((Enum)value, ((Enum)value).GetDescription()));
+                ret.Add(new Item(value, value.GetDescription()));
             }
             return ret;
         }
