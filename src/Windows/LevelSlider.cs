@@ -210,8 +210,7 @@ namespace MyLib.Windows
             }
 
             var min = Minimum;
-            var v = min + (Maximum - min) * p;
-            Value = v;
+            Value = min + (Maximum - min) * p;
         }
     }
 }
