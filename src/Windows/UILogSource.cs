@@ -60,8 +60,8 @@ namespace MyLib.Windows
             WarningBox(string.Format(format, args));
         }
         /// <summary>
-        /// Waits for the answer, so the box goes through the dispatcher's Invoke rather than
-        /// BeginInvoke.
+        /// MessageBoxView reads the main window when it is made, which only the UI thread may do,
+        /// so it is made there; Invoke rather than BeginInvoke waits for the answer.
         /// </summary>
         public bool? YesNoCancelBox(string message)
         {
